@@ -76,7 +76,6 @@ namespace MoneyRunner
             
             FLayout.AddView(g.Services.GetService<View>());
             SetContentView(FLayout);
-            g.Run();
 
             string key0 = "BILLING_PUBLIC_KEY_PART_0";
             string key1 = "BILLING_PUBLIC_KEY_PART_1";
@@ -101,7 +100,8 @@ namespace MoneyRunner
                 }
                 LoadPurchasedItems();
             };
-            
+
+            g.Run();
         }
         
         private void requestNewInterstitial()
@@ -272,17 +272,17 @@ namespace MoneyRunner
             }
             else if (purchase.ProductId == "premium.day.7")
             {
-                Game1.gameData.playerData.addLifes(7, "P7D-2016MDP37921305");
+                Game1.gameData.playerData.addPremiumTime(7, "P7D-2016MDP37921305");
                 _serviceConnection.BillingHandler.ConsumePurchase(purchase);
             }
             else if (purchase.ProductId == "premium.day.30")
             {
-                Game1.gameData.playerData.addLifes(30, "P30D-2016MDP37921305");
+                Game1.gameData.playerData.addPremiumTime(30, "P30D-2016MDP37921305");
                 _serviceConnection.BillingHandler.ConsumePurchase(purchase);
             }
             else if (purchase.ProductId == "premium.day.90")
             {
-                Game1.gameData.playerData.addLifes(90, "P90D-2016MDP37921305");
+                Game1.gameData.playerData.addPremiumTime(90, "P90D-2016MDP37921305");
                 _serviceConnection.BillingHandler.ConsumePurchase(purchase);
             }
 

@@ -9,6 +9,7 @@ namespace MoneyRunner
         jumpOnIt,
         time,
         crawl,
-        goInView
+        goInView,
+        always
     }
 }

@@ -90,7 +90,7 @@ namespace MoneyRunner
 
             byte[] key = Encoding.UTF8.GetBytes(sharedSecret.Substring(0 , 32));
             byte[] IV = Encoding.UTF8.GetBytes(PasswordHash.Substring(0,16));
-            return SymmetricAlgorithm.Create().CreateEncryptor(key, IV);
+            return Aes.Create().CreateEncryptor(key, IV);
         }
 
         private ICryptoTransform createDecryptKey() {
@@ -102,7 +102,7 @@ namespace MoneyRunner
 
             byte[] key = Encoding.UTF8.GetBytes(sharedSecret.Substring(0, 32));
             byte[] IV = Encoding.UTF8.GetBytes(PasswordHash.Substring(0, 16));
-            return SymmetricAlgorithm.Create().CreateDecryptor(key, IV);
+            return Aes.Create().CreateDecryptor(key, IV);
         }
     }
 
@@ -110,28 +110,28 @@ namespace MoneyRunner
 
     public class PlayerData {
 
-        public List<WorldData> worldData { get; private set; }
-        public List<Flag> flags { get; private set; }
-        public int totalScore { get; private set; }
-        public int totalMoney { get; private set; }
+        public List<WorldData> worldData { get; set; }
+        public List<Flag> flags { get; set; }
+        public int totalScore { get; set; }
+        public int totalMoney { get; set; }
 
-        public int cumulativeScore { get; private set; }
+        public int cumulativeScore { get; set; }
 
-        public int maxNumberOfLifes { get; private set; }
-        public int numberOfLifes { get; private set; }
-        public DateTime lastCheckForLifes { get; private set; }
+        public int maxNumberOfLifes { get; set; }
+        public int numberOfLifes { get; set; }
+        public DateTime lastCheckForLifes { get; set; }
 
-        public int numberOfHearts { get; private set; }
-        public int maxNumberOfHearts { get; private set; }
+        public int numberOfHearts { get; set; }
+        public int maxNumberOfHearts { get; set; }
 
-        public bool isPremium { get; private set; }
-        public DateTime premiumExpirationDate { get; private set; }
+        public bool isPremium { get; set; }
+        public DateTime premiumExpirationDate { get; set; }
 
-        public bool hasSeccondHeart { get; private set; }
-        public bool hasThirdHeart { get; private set; }
-        public bool hasFourthHeart { get; private set; }
-        public bool hasFifthHeart { get; private set; }
-        public bool hasSixtHeart { get; private set; }
+        public bool hasSeccondHeart { get; set; }
+        public bool hasThirdHeart { get; set; }
+        public bool hasFourthHeart { get; set; }
+        public bool hasFifthHeart { get; set; }
+        public bool hasSixtHeart { get; set; }
 
         public PlayerData()
         {
@@ -327,9 +327,7 @@ namespace MoneyRunner
         }
 
         public void checkPremium() {
-            if (premiumExpirationDate > System.DateTime.Now) {
-                isPremium = true;
-            }
+            isPremium = premiumExpirationDate > System.DateTime.Now;
         }
 
 
@@ -363,10 +361,10 @@ namespace MoneyRunner
 
     public class WorldData
     {
-        public List<LevelData> levelData { get; private set; }
-        public int totalScore { get; private set; }
-        public bool isClear { get; private set; }
-        public int worldId { get; private set; }
+        public List<LevelData> levelData { get; set; }
+        public int totalScore { get; set; }
+        public bool isClear { get; set; }
+        public int worldId { get; set; }
 
         public WorldData(int worldId)
         {

@@ -5,11 +5,11 @@ using Android.Content;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Input.Touch;
+using MoneyRunner.Code.Classes.Level;
 
 namespace MoneyRunner
 {
@@ -391,9 +391,11 @@ namespace MoneyRunner
             foreach (Enemy enemy in enemiesToAdd)
             {
                 // Each enemy is cloned, so the level's enemies do not share state with the list
-                // passed in. enemies must already exist, which means a load has run first.
+                // passed in. enemies must already exist, which means a load has run first. The
+                // list is replaced, not changed, so a loop over it (Level.Update, Player) that
+                // fired this event goes on over the old one.
                 Enemy e = enemy.Clone();
-                this.enemies.Add(e);
+                this.enemies = new List<Enemy>(this.enemies) { e };
             }
         }
 

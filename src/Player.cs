@@ -5,7 +5,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -207,7 +206,7 @@ namespace MoneyRunner
         public void playHitSound() {
             // Assumes getRandom returns a value in [0,3), which picks each of the three clips
             // about equally.
-            float rndInt = Helper.getRandom(0, 3);
+            float rndInt = (float)Helper.getRandom(0, 3);
             if (rndInt < 1) {
                 AudioHandler.playSoundEffect("female-voice-au");
             }

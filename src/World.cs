@@ -340,6 +340,9 @@ namespace MoneyRunner
 
 			Game1.gameData.playerData.getWorldData (worldId).getLevelData (level.levelId).setData ((int)level.score, true, (float)level.needetTime);
 			Game1.gameData.playerData.addMoney ((int)level.score);
+			foreach (Flag flag in level.collectedGameFlags) {
+				Game1.gameData.playerData.setFlag (flag.ID);
+			}
 			Game1.gameData.playerData.calcTotalScore ();
 			Game1.gameData.playerData.setNumberOfHearts (level.player.life);
 			checkLevels ();

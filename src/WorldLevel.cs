@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Android.Graphics;
 using Android.Widget;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Android.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
