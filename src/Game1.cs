@@ -345,7 +345,9 @@ namespace MoneyRunner
             GraphicsDevice.Clear(Color.CornflowerBlue);
 
             //-----------spriteBatch.Begin
-            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied, SamplerState.PointWrap, DepthStencilState.None, RasterizerState.CullCounterClockwise);
+            // Sprites are drawn in call order: sorted FrontToBack, the level background (depth
+            // 0.5) was drawn last and covered the whole level.
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, SamplerState.PointWrap, DepthStencilState.None, RasterizerState.CullCounterClockwise);
 
             Dimensions.getWorld(activeWorldId).Draw(spriteBatch);
 
