@@ -326,7 +326,8 @@ namespace MoneyRunner
 
 		/// <summary>
 		/// Records the finish: score, clear flag and time go into the level data, the score is also
-		/// paid out as money, and availability of following levels is recomputed before saving.
+		/// paid out as money, the game flags collected in the level are kept, and availability of
+		/// following levels is recomputed before saving.
 		/// </summary>
 		public void finnishLevel ()
 		{
