@@ -467,7 +467,7 @@ namespace MoneyRunner.Tests
             });
             Assert.False(player.isPremium);
             Assert.Equal("No Premium", player.getRemainingPremium());
-            host.Run(() => GameHost.Field(host.Activity, "_serviceConnection").GetType().GetMethod("Disconnect").Invoke(GameHost.Field(host.Activity, "_serviceConnection"), null));
+            host.Run(() => ((InAppBillingServiceConnection)GameHost.Field(host.Activity, "_serviceConnection")).Disconnect());
         }
 
         [Fact]
