@@ -74,7 +74,7 @@ namespace MoneyRunner
         int touchId;
 
         //BackButton Events
-        System.Action SHOP_CONNECT;
+        public System.Action SHOP_CONNECT;
         System.Action SHOP_DISCONNECT;
         
         public Game1()
@@ -270,8 +270,8 @@ namespace MoneyRunner
                         {
                             if (Dimensions.getWorld(activeWorldId).isPlayLevel)
                             {
-                                // No leave dialog is offered while the player is dead.
-                                if (!Dimensions.getWorld(activeWorldId).level.player.isDeath) { askCloseLevel(); }
+                                // No leave dialog is offered while the player is dead or the game is over.
+                                if (!Dimensions.getWorld(activeWorldId).level.player.isDeath && !Dimensions.getWorld(activeWorldId).level.isGameOver) { askCloseLevel(); }
                             }
                             else
                             {

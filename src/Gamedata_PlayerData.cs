@@ -204,6 +204,8 @@ namespace MoneyRunner
         }
 
         public void useLife() {
+            // The refill clock does not run while the hearts are full: it starts when one is spent.
+            if (numberOfLifes >= getMaxNumberOfLifes()) { lastCheckForLifes = System.DateTime.Now; }
 
             this.numberOfLifes -= 1;
 

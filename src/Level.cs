@@ -771,9 +771,9 @@ namespace MoneyRunner
 
             debugTime = DateTime.Now;
 
-            // Time and player input stop once the player has died or reached the goal; the world
-            // keeps updating behind the end screens.
-            if (!player.isInGoal && !player.isDeath)
+            // Time and player input stop once the player has died, the game is over or the goal is
+            // reached; the world keeps updating behind the end screens.
+            if (!player.isInGoal && !player.isDeath && !isGameOver)
             {
                 needetTime += gameTime.ElapsedGameTime.TotalSeconds;
                 player.Update(gameTime, tc, this);
@@ -1002,7 +1002,7 @@ namespace MoneyRunner
 
             player.DrawUI(sb);
 
-            if (player.isDeath)
+            if (player.isDeath || isGameOver)
             {
                 float sh = 1;
                 // The end screens fade in over the first second; the timer value is used directly

@@ -303,7 +303,7 @@ namespace MoneyRunner
 				loadLevel (selectedLevelId, game);
 				isPlayLevel = true;
 			} else {
-				askBuyLifes ();
+				askBuyLifes (game);
 			}
 		}
 
@@ -675,7 +675,7 @@ namespace MoneyRunner
 				sb.Draw (MyTextures.blackFrame, drawGoldenHeartFrame, MyTextures.blackFrame.Bounds, Color.White);
 				sb.Draw (MyTextures.goldenHeartIcon, drawGoldenHeartIcon, MyTextures.goldenHeartIcon.Bounds, Color.White);
 				sb.DrawString (MyTextures.MainFont, displayString, drawGoldenHeartTextPos, Color.Wheat, 0, Vector2.Zero, 0.13f * scale, SpriteEffects.None, 0);
-				if (Game1.gameData.playerData.numberOfLifes < Game1.gameData.playerData.maxNumberOfLifes) {
+				if (Game1.gameData.playerData.numberOfLifes < Game1.gameData.playerData.getMaxNumberOfLifes ()) {
 					float countdown = 720f;
 					if (Game1.gameData.playerData.isPremium) {
 						countdown = 360;
@@ -735,6 +735,7 @@ namespace MoneyRunner
 			if (currentPosition.X + 80 > mapRectangle.Width) {
 				currentPosition.X = mapRectangle.Width - 80;
 			}
+			currentPosition -= offset;
 			
 			Rectangle r = new Rectangle ((int)(currentPosition.X * scale), (int)(currentPosition.Y * scale), (int)(65 * scale), (int)(28 * scale));
 			Vector2 stringPosition = new Vector2 ((currentPosition.X + 0.5f) * scale, (currentPosition.Y + 0.25f) * scale);
@@ -752,10 +753,10 @@ namespace MoneyRunner
 
 		/// <summary>
 		/// async void: the method returns at the await, so startLevel finishes before the answer
-		/// arrives. Button index 1 is the buy button and opens the shop; any other answer just
-		/// unpauses.
+		/// arrives. Button index 1 is the buy button and opens the shop as its icon does, connecting
+		/// billing; any other answer just unpauses.
 		/// </summary>
-		public async void askBuyLifes ()
+		public async void askBuyLifes (Game1 game)
 		{
 			Game1.isPause = true;
 
@@ -765,6 +766,7 @@ namespace MoneyRunner
 			int? number = await Microsoft.Xna.Framework.Input.MessageBox.Show ("", Language.noMoreTries.Find (x => x.country == Language.CountryId).text, new [] { waitString, buyString });
 
 			if (number == 1) {
+				game.SHOP_CONNECT ();
 				Game1.isShowShop = true;
 			}
 

@@ -124,6 +124,12 @@ namespace MoneyRunner.Tests
 
                 player.premiumExpirationDate = DateTime.Now.AddDays(-1);
                 player.checkPremium();
+                // The clock does not run while the hearts are full: one spent at full is not back at once.
+                player.numberOfLifes = 15;
+                player.lastCheckForLifes = DateTime.Now.AddHours(-2);
+                world0.startLevel(game);
+                world0.gameOverLevel();
+                Assert.Equal(14, player.numberOfLifes);
                 player.numberOfLifes = 10;
             });
         }
@@ -163,24 +169,37 @@ namespace MoneyRunner.Tests
         }
 
         [Fact]
-        public void QuitApp_NoResumesTheGame()
+        public void QuitApp_ASecondAskAddsNoDialogNoResumesAndTheNextDialogGetsTheNextAnswer()
         {
-            host.Run(() => game.askCloseApp());
+            int before = host.DialogCount("Exit");
+            host.Run(() => { game.askCloseApp(); game.askCloseApp(); });
             Assert.True(Game1.isPause);
+            Assert.Equal(before + 1, host.DialogCount("Exit"));
             host.Answer("1");
             host.WaitFor(() => !Game1.isPause);
             host.Frames(3);
+
+            host.Run(() => { player.numberOfLifes = 5; world0.startLevel(game); game.askCloseLevel(); });
+            System.Threading.Thread.Sleep(1600);
+            host.Answer("0");
+            host.WaitFor(() => !Game1.isPause);
+            Assert.False(world0.isPlayLevel);
+            Assert.Equal(before + 2, host.DialogCount("Exit"));
         }
 
         [Fact]
-        public void NoGoldenHeartsLeft_BuyOpensTheShop()
+        public void NoGoldenHeartsLeft_BuyOpensTheShopWithItsOffers()
         {
-            host.Run(() => { player.numberOfLifes = 0; world0.startLevel(game); });
+            InAppBillingServiceConnection billing = (InAppBillingServiceConnection)GameHost.Field(host.Activity, "_serviceConnection");
+            Shop shop = (Shop)GameHost.Field(game, "shop");
+            host.Run(() => { game.clearShopItems(); player.numberOfLifes = 0; world0.startLevel(game); });
             Assert.False(world0.isPlayLevel);
             host.Answer("1");
             host.WaitFor(() => !Game1.isPause);
             Assert.True(Game1.isShowShop);
-            host.Run(() => { Game1.isShowShop = false; player.numberOfLifes = 10; });
+            Assert.True(billing.Connected);
+            Assert.Equal(3, shop.premiumSite.items.Count);
+            host.Run(() => { Game1.isShowShop = false; billing.Disconnect(); player.numberOfLifes = 10; });
         }
 
         #endregion
@@ -278,6 +297,29 @@ namespace MoneyRunner.Tests
                 Assert.False(world0.isPlayLevel);
             });
             Assert.Equal(1, Reloaded().numberOfHearts);
+        }
+
+        [Fact]
+        public void GameOverEvent_StopsThePlayerAndTheClockAndATapAfterTwoSecondsReturnsToTheMap()
+        {
+            Level level = host.Run(() =>
+            {
+                player.numberOfLifes = 5;
+                world0.startLevel(game);
+                new Event("<EventType>gameOver</EventType><Percentage>100</Percentage><Delay>0</Delay>").triggerEvent(world0.level);
+                return world0.level;
+            });
+            Vector2 position = level.player.position;
+            double time = level.needetTime;
+            Vector2 rightArrow = new Vector2(104 + 48, Game1.screenHeight / Game1.screenScale - 48) * Game1.screenScale;
+            host.Press(rightArrow, 30);
+            host.Release();
+            Assert.Equal(position, level.player.position);
+            Assert.Equal(time, level.needetTime);
+            Assert.True(world0.isPlayLevel);
+            host.Frames(120);
+            host.Tap(new Vector2(600, 300));
+            Assert.False(world0.isPlayLevel);
         }
 
         [Fact]
@@ -467,7 +509,13 @@ namespace MoneyRunner.Tests
             });
             Assert.False(player.isPremium);
             Assert.Equal("No Premium", player.getRemainingPremium());
-            host.Run(() => ((InAppBillingServiceConnection)GameHost.Field(host.Activity, "_serviceConnection")).Disconnect());
+            host.Run(() =>
+            {
+                ((InAppBillingServiceConnection)GameHost.Field(host.Activity, "_serviceConnection")).Disconnect();
+                player.hasSeccondHeart = false;
+                player.setMaxNumberOfHearts(1);
+                player.numberOfLifes = lifes;
+            });
         }
 
         [Fact]
