@@ -30,8 +30,8 @@ namespace MoneyRunner
             // EventType, Percentage and Delay are required; a missing tag or an unparsable value
             // throws.
             eventType = (EventType)Enum.Parse(typeof(EventType), getValueOfParameter("EventType", parameters));
-            // Percentage and Delay use invariant culture, but the coordinate and id parses further
-            // down use the current culture.
+            // Numbers in level data are parsed with the invariant culture, so a decimal point reads
+            // the same on every device.
             percentage = float.Parse(getValueOfParameter("Percentage", parameters), CultureInfo.InvariantCulture);
             delay = float.Parse(getValueOfParameter("Delay", parameters), CultureInfo.InvariantCulture);
             switch (eventType) {
@@ -42,7 +42,7 @@ namespace MoneyRunner
                 case EventType.teleportPlayer: {
                         // Tile coordinates become the pixel centre of that tile: X 2, Y 5 gives
                         // (80, 176).
-                        teleportPosition = new Vector2((float.Parse(getValueOfParameter("X", parameters)) * 32) + 16, (float.Parse(getValueOfParameter("Y", parameters)) * 32) + 16);
+                        teleportPosition = new Vector2((float.Parse(getValueOfParameter("X", parameters), CultureInfo.InvariantCulture) * 32) + 16, (float.Parse(getValueOfParameter("Y", parameters), CultureInfo.InvariantCulture) * 32) + 16);
                         break;
                     }
                 case EventType.spawnItems: {
@@ -77,7 +77,7 @@ namespace MoneyRunner
             addItems = new List<Item>();
             foreach (string par in getValuesOfParameter("I", parameters)) {
                 string[] itemData = par.Split(new Char[]{ ';'});
-                Vector2 position = new Vector2(float.Parse(itemData[1]), float.Parse(itemData[2]));
+                Vector2 position = new Vector2(float.Parse(itemData[1], CultureInfo.InvariantCulture), float.Parse(itemData[2], CultureInfo.InvariantCulture));
                 addItems.Add(new Item(position, int.Parse(itemData[0])));
             }
         }
@@ -85,7 +85,7 @@ namespace MoneyRunner
         private void setSpawnEnemiesEvent(string parameters) {
             spawnEnemies = new List<Enemy>();
             foreach (string par in getValuesOfParameter("Enemy", parameters)) {
-                Vector2 position = new Vector2(float.Parse(getValueOfParameter("X", par)), float.Parse(getValueOfParameter("Y", par)));
+                Vector2 position = new Vector2(float.Parse(getValueOfParameter("X", par), CultureInfo.InvariantCulture), float.Parse(getValueOfParameter("Y", par), CultureInfo.InvariantCulture));
                 // Death events are parsed recursively as full Events, so each one needs its own
                 // EventType, Percentage and Delay tags.
                 string[] deathEventStrings = getValuesOfParameter("DeathEvent", getValueOfParameter("DeathEvents", par));
@@ -109,15 +109,15 @@ namespace MoneyRunner
             string[] aheadBlockString = getValuesOfParameter("B", getValueOfParameter("AheadBlocks", parameters));
             foreach (string str in behindBlockString) {
                 string[] split = str.Split(new Char[] { ';' });
-                deleteBehindBlocks.Add(new Vector2(float.Parse(split[0]), float.Parse(split[1])));
+                deleteBehindBlocks.Add(new Vector2(float.Parse(split[0], CultureInfo.InvariantCulture), float.Parse(split[1], CultureInfo.InvariantCulture)));
             }
             foreach (string str in mainBlockString) {
                 string[] split = str.Split(new Char[] { ';' });
-                deleteMainBlocks.Add(new Vector2(float.Parse(split[0]), float.Parse(split[1])));
+                deleteMainBlocks.Add(new Vector2(float.Parse(split[0], CultureInfo.InvariantCulture), float.Parse(split[1], CultureInfo.InvariantCulture)));
             }
             foreach (string str in aheadBlockString) {
                 string[] split = str.Split(new Char[] { ';' });
-                deleteAheadBlocks.Add(new Vector2(float.Parse(split[0]), float.Parse(split[1])));
+                deleteAheadBlocks.Add(new Vector2(float.Parse(split[0], CultureInfo.InvariantCulture), float.Parse(split[1], CultureInfo.InvariantCulture)));
             }
         }
 
@@ -133,15 +133,15 @@ namespace MoneyRunner
             string[] aheadBlockString = getValuesOfParameter("B", getValueOfParameter("AheadBlocks", parameters));
             foreach (string str in behindBlockString) {
                 string[] split = str.Split(new Char[] { ';' });
-                addBehindBlocks.Add(new Block(new Vector2(float.Parse(split[1]), float.Parse(split[2])), int.Parse(split[0])));
+                addBehindBlocks.Add(new Block(new Vector2(float.Parse(split[1], CultureInfo.InvariantCulture), float.Parse(split[2], CultureInfo.InvariantCulture)), int.Parse(split[0])));
             }
             foreach (string str in mainBlockString) {
                 string[] split = str.Split(new Char[] { ';' });
-                addMainBlocks.Add(new Block(new Vector2(float.Parse(split[1]), float.Parse(split[2])), int.Parse(split[0])));
+                addMainBlocks.Add(new Block(new Vector2(float.Parse(split[1], CultureInfo.InvariantCulture), float.Parse(split[2], CultureInfo.InvariantCulture)), int.Parse(split[0])));
             }
             foreach (string str in aheadBlockString) {
                 string[] split = str.Split(new Char[] { ';' });
-                addAheadBlocks.Add(new Block(new Vector2(float.Parse(split[1]), float.Parse(split[2])), int.Parse(split[0])));
+                addAheadBlocks.Add(new Block(new Vector2(float.Parse(split[1], CultureInfo.InvariantCulture), float.Parse(split[2], CultureInfo.InvariantCulture)), int.Parse(split[0])));
             }
         }
 

@@ -91,7 +91,7 @@ namespace MoneyRunner
             {
                 // Positions are tile coordinates in the form "x;y" and are scaled by 32 to get
                 // pixels.
-                Vector2 v = new Vector2(float.Parse(p.Split(';')[0]), float.Parse(p.Split(';')[1]));
+                Vector2 v = new Vector2(float.Parse(p.Split(';')[0], CultureInfo.InvariantCulture), float.Parse(p.Split(';')[1], CultureInfo.InvariantCulture));
                 if (v.X * 32 < minX)
                 {
                     minX = v.X * 32;

@@ -188,8 +188,9 @@ namespace MoneyRunner
 
             DateTime now = DateTime.Now;
 
-            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed ||
-                    Keyboard.GetState().IsKeyDown(Keys.Escape)) { askCloseApp(); }
+            // While a dialog is open, a held or repeated Back or Escape asks nothing more.
+            if (!isPause && (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed ||
+                    Keyboard.GetState().IsKeyDown(Keys.Escape))) { askCloseApp(); }
 
             // Lives refill every 720 seconds, or every 360 seconds for premium players. The extra
             // 0.2 seconds keeps checkLifes from running just before a full interval has passed.
@@ -384,7 +385,7 @@ namespace MoneyRunner
             {
                 string text = "Load Ad...";
                 Vector2 center = new Vector2(screenWidth / 2f, screenHeight / 2f);
-                Vector2 size = MyTextures.MainFont.MeasureString(text) * 0.3f * screenScale;
+                Vector2 size = MyTextures.MainFont.MeasureString(text) * 0.5f * screenScale;
                 spriteBatch.Draw(MyTextures.blackOverlay, new Rectangle(0, 0, (int)screenWidth, (int)screenHeight), MyTextures.blackOverlay.Bounds, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0);
                 spriteBatch.DrawString(MyTextures.MainFont, text, center - size / 2f, Color.White, 0, Vector2.Zero, 0.5f * screenScale, SpriteEffects.None, 0);
             }

@@ -74,7 +74,9 @@ namespace MoneyRunner
             
                 Console.WriteLine(e);
 
-                // file noted found hence create an new one
+                // An unreadable save is kept beside the new one, not overwritten; a missing one is
+                // simply created.
+                if (store.FileExists(fileName)) { store.CopyFile(fileName, fileName + ".bad", true); }
                 SaveGame();
             }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Android.Content;
 using Microsoft.Xna.Framework;
@@ -634,9 +635,8 @@ namespace MoneyRunner
             AudioHandler.setLevelTrack(level.getValueOfParameter("Theme"));
             AudioHandler.setLevelTrackUnderWater(level.getValueOfParameter("WaterTheme"));
 
-            // float.Parse uses the current culture, so a decimal point in the data can fail to
-            // parse on devices that use a comma as the decimal separator.
-            Gravity = float.Parse(level.getValueOfParameter("Gravity"));
+            // The level data writes a decimal point, whatever the device's culture.
+            Gravity = float.Parse(level.getValueOfParameter("Gravity"), CultureInfo.InvariantCulture);
 
             chunks.Clear();
 
@@ -675,7 +675,7 @@ namespace MoneyRunner
             {
                 // Each entry has the form "tileId;x;y".
                 string[] binfo = b.Split(';');
-                Vector2 v = new Vector2(float.Parse(binfo[1]), float.Parse(binfo[2]));
+                Vector2 v = new Vector2(float.Parse(binfo[1], CultureInfo.InvariantCulture), float.Parse(binfo[2], CultureInfo.InvariantCulture));
                 behindBlocks.Add(new Block(v, int.Parse(binfo[0])));
             }
             addBehindBlocks(behindBlocks);
@@ -687,7 +687,7 @@ namespace MoneyRunner
             foreach (string b in mainBlocksString)
             {
                 string[] binfo = b.Split(';');
-                Vector2 v = new Vector2(float.Parse(binfo[1]), float.Parse(binfo[2]));
+                Vector2 v = new Vector2(float.Parse(binfo[1], CultureInfo.InvariantCulture), float.Parse(binfo[2], CultureInfo.InvariantCulture));
                 behindBlocks.Add(new Block(v, int.Parse(binfo[0])));
             }
             addMainBlocks(behindBlocks);
@@ -697,7 +697,7 @@ namespace MoneyRunner
             foreach (string b in aheadBlocksString)
             {
                 string[] binfo = b.Split(';');
-                Vector2 v = new Vector2(float.Parse(binfo[1]), float.Parse(binfo[2]));
+                Vector2 v = new Vector2(float.Parse(binfo[1], CultureInfo.InvariantCulture), float.Parse(binfo[2], CultureInfo.InvariantCulture));
                 behindBlocks.Add(new Block(v, int.Parse(binfo[0])));
             }
             addAheadBlocks(behindBlocks);
@@ -707,7 +707,7 @@ namespace MoneyRunner
             foreach (string b in fluidBlocksString)
             {
                 string[] binfo = b.Split(';');
-                Vector2 v = new Vector2(float.Parse(binfo[1]), float.Parse(binfo[2]));
+                Vector2 v = new Vector2(float.Parse(binfo[1], CultureInfo.InvariantCulture), float.Parse(binfo[2], CultureInfo.InvariantCulture));
                 behindBlocks.Add(new Block(v, int.Parse(binfo[0])));
             }
             addFluidBlocks(behindBlocks);
@@ -725,7 +725,7 @@ namespace MoneyRunner
             foreach (string it in itemsString)
             {
                 string[] iinfo = it.Split(';');
-                Vector2 v = new Vector2(float.Parse(iinfo[1]), float.Parse(iinfo[2]));
+                Vector2 v = new Vector2(float.Parse(iinfo[1], CultureInfo.InvariantCulture), float.Parse(iinfo[2], CultureInfo.InvariantCulture));
                 items.Add(new Item(v, int.Parse(iinfo[0])));
             }
             addItems(items);
@@ -734,7 +734,7 @@ namespace MoneyRunner
             string[] enemiesString = getValuesOfParameter("Enemy", level.getValueOfParameter("Enemies"));
             foreach (string e in enemiesString)
             {
-                Vector2 pos = new Vector2(float.Parse(getValueOfParameter("X", e)), float.Parse(getValueOfParameter("Y", e)));
+                Vector2 pos = new Vector2(float.Parse(getValueOfParameter("X", e), CultureInfo.InvariantCulture), float.Parse(getValueOfParameter("Y", e), CultureInfo.InvariantCulture));
                 string[] deathEventsString = getValuesOfParameter("DeathEvent", getValueOfParameter("DeathEvents", e));
                 List<Event> deathEvents = new List<Event>();
                 foreach (string de in deathEventsString)
@@ -1016,7 +1016,7 @@ namespace MoneyRunner
                 float sh = 1;
                 if (finnishScreenTimer < 1)
                     sh = finnishScreenTimer;
-                sb.Draw(MyTextures.gameFinnishScreen, new Rectangle(0, 0, (int)Game1.screenWidth, (int)Game1.screenHeight), MyTextures.gameOverScreen.Bounds, Color.Gray * sh, 0, Vector2.Zero, SpriteEffects.None, 0.5f);
+                sb.Draw(MyTextures.gameFinnishScreen, new Rectangle(0, 0, (int)Game1.screenWidth, (int)Game1.screenHeight), MyTextures.gameFinnishScreen.Bounds, Color.Gray * sh, 0, Vector2.Zero, SpriteEffects.None, 0.5f);
             }
         }
 

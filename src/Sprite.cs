@@ -66,9 +66,9 @@ namespace MoneyRunner
         //Zeichnet das Objekt solange es NICHT außerhalb der Kameraposition ist.
         public void Draw(SpriteBatch sb, Camera camera)
         {
-            // This visibility test uses world coordinates, with position as the top-left corner
-            // and the size multiplied by scale.
-            Rectangle destRect = new Rectangle((int)position.X, (int)position.Y, (int)(texture.Bounds.Width * scale), (int)(texture.Bounds.Height * scale));
+            // This visibility test uses world coordinates: the sprite is drawn centred on position
+            // (its origin), with the size multiplied by scale.
+            Rectangle destRect = new Rectangle((int)(position.X - origin.X * scale), (int)(position.Y - origin.Y * scale), (int)(texture.Bounds.Width * scale), (int)(texture.Bounds.Height * scale));
             if (camera.Intersects(destRect))
             {
                 // World to screen: subtract the camera position, then multiply by dScale. For

@@ -93,7 +93,7 @@ namespace MoneyRunner
 			this.isFluid = isFluid;
 			this.isFluidSurface = isFluidSurface;
 			this.fluidTransparncy = fluidTransparncy;
-			this.dealDmg = true;
+			this.dealDmg = dealDmg;
 			this.softZone = softZone;
 			this.speed = 0.6f;
 		}
@@ -101,7 +101,7 @@ namespace MoneyRunner
 		public Tile(int id, Rectangle rectangle, string collide, bool dealDmg, float softZone)
 			: this(id, rectangle, collide)
 		{
-			this.dealDmg = true;
+			this.dealDmg = dealDmg;
 			this.softZone = softZone;
 		}
 
@@ -121,7 +121,7 @@ namespace MoneyRunner
 			this.grip = grip;
 			this.speed = speed;
 
-			this.dealDmg = true;
+			this.dealDmg = dealDmg;
 			this.softZone = softZone;
 		}
 		

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.IO.IsolatedStorage;
 using System.Linq;
 using Android.Gms.Ads;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Xamarin.InAppBilling;
 using Xunit;
@@ -16,6 +20,8 @@ namespace MoneyRunner.Tests
         static World world0 => Dimensions.getWorld(0);
         static PlayerData player => Game1.gameData.playerData;
         static readonly TouchCollection noTouch = new TouchCollection();
+        // The keys DesktopGL's Keyboard.GetState reports as held.
+        static List<Keys> heldKeys => (List<Keys>)typeof(Keyboard).GetField("_keys", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
 
         static GameTime Tick(double seconds = 1 / 60.0)
         {
@@ -158,9 +164,14 @@ namespace MoneyRunner.Tests
         {
             host.Run(() => { player.numberOfLifes = 5; world0.startLevel(game); });
             int before = host.DialogCount("Exit");
+            host.Run(() => { game.askCloseLevel(); heldKeys.Add(Keys.Escape); });
+            // Escape held while the dialog is open asks nothing, so the game stays paused while it asks again.
+            host.Frames(3);
+            host.Run(() => heldKeys.Remove(Keys.Escape));
             host.Answer("0");
-            host.Run(() => game.askCloseLevel());
             host.WaitFor(() => host.DialogCount("Exit") == before + 2);
+            System.Threading.Thread.Sleep(200);
+            Assert.True(Game1.isPause);
             Assert.True(world0.isPlayLevel);
             System.Threading.Thread.Sleep(1600);
             host.Answer("0");
@@ -399,6 +410,35 @@ namespace MoneyRunner.Tests
                         Assert.Equal(wl.maxScore, world.level.maxScore);
                         AudioHandler.stopLevelMusic();
                     }
+                }
+
+                // A fractional gravity reads the same on a German phone.
+                string levels = Path.Combine(AppContext.BaseDirectory, "Content", "Levels");
+                File.WriteAllText(Path.Combine(levels, "Level-gravity"), File.ReadAllText(Path.Combine(levels, "Level-00-00")).Replace("<Gravity>1<", "<Gravity>0.5<"));
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Level level = new Level(0);
+                level.loadLevelNew("Level-gravity", game);
+                CultureInfo.CurrentCulture = culture;
+                Assert.Equal(0.5f, level.Gravity);
+            });
+        }
+
+        [Fact]
+        public void Load_AnUnreadableSaveIsKeptBesideTheNewOne()
+        {
+            host.Run(() =>
+            {
+                using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForDomain())
+                {
+                    Func<string, byte[]> read = name => { using (Stream file = store.OpenFile(name, FileMode.Open)) { MemoryStream copy = new MemoryStream(); file.CopyTo(copy); return copy.ToArray(); } };
+                    Action<string, byte[]> write = (name, bytes) => { using (Stream file = store.OpenFile(name, FileMode.Create)) { file.Write(bytes, 0, bytes.Length); } };
+                    byte[] save = read("saveData.dat");
+                    byte[] cut = save.Take(save.Length / 2).ToArray();
+                    write("saveData.dat", cut);
+                    Reloaded();
+                    Assert.Equal(cut, read("saveData.dat.bad"));
+                    write("saveData.dat", save);
                 }
             });
         }
