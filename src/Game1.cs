@@ -110,7 +110,7 @@ namespace MoneyRunner
             // gives screenScale 3.0.
             screenScale = screenHeight / 360f;
 
-            screenRatio = screenWidth / (float)screenHeight;
+            screenRatio = screenWidth / screenHeight;
             
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
@@ -178,8 +178,8 @@ namespace MoneyRunner
 
             if (time >= 1)
             {
-                ups = (float)updates / time;
-                fps = (float)frames / time;
+                ups = updates / time;
+                fps = frames / time;
 
                 updates = 0;
                 frames = 0;
@@ -500,7 +500,7 @@ namespace MoneyRunner
             // The game stays paused until the player confirms the error.
             isPause = true;
 
-            var r = await MessageBox.Show("Error",
+            await MessageBox.Show("Error",
                     msg,
                     new[] { "ok" });
 

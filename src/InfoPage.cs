@@ -37,7 +37,7 @@ namespace MoneyRunner
             // This centres the frame on screen. For example, screen width 1280, texture width 800
             // and scale 1 give X = 640 - 400 = 240.
             Vector2 baseVector = (new Vector2(screenWidth / 2 - (MyTextures.shopBackground.Width * scale / 2), screenHeight / 2 - (MyTextures.shopBackground.Height * scale / 2)));
-            frameRect = new Rectangle((int)baseVector.X, (int)baseVector.Y, (int)(MyTextures.shopBackground.Width * scale), (int)(MyTextures.shopBackground.Height * scale)); ;
+            frameRect = new Rectangle((int)baseVector.X, (int)baseVector.Y, (int)(MyTextures.shopBackground.Width * scale), (int)(MyTextures.shopBackground.Height * scale));
             // A 48x48 close icon, inset 8 units from the frame's top-right corner, with both sizes
             // multiplied by scale.
             closeIconRect = new Rectangle((int)(baseVector.X + frameRect.Width - 48 * scale - 8 * scale), (int)(baseVector.Y + 8 * scale), (int)(48 * scale), (int)(48 * scale));

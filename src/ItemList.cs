@@ -48,8 +48,7 @@ namespace MoneyRunner
 		public MyItem getItem(int itemId)
 		{
 
-			MyItem temp = this.items.Find(x => x.id == itemId);
-			return temp;
+			return this.items.Find(x => x.id == itemId);
 		}
 
 		/// <summary>

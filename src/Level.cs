@@ -783,9 +783,6 @@ namespace MoneyRunner
                 eventBlock.Update(gameTime, this);
             }
 
-            DateTime start = DateTime.Now;
-
-            int eneCount = 0;
             List<Enemy> enemiesToDelete = new List<Enemy>();
             foreach (Enemy enemy in enemies)
             {
@@ -794,7 +791,6 @@ namespace MoneyRunner
                 if (enemy.enemy.getDistanceTo(player.position) < 768)
                 {
                     enemy.Update(gameTime, this);
-                    eneCount++;
                 }
                 
                 if (enemy.enemy.canDeleted)
@@ -805,8 +801,6 @@ namespace MoneyRunner
             // Removal happens after the loop, because changing a List during foreach throws.
             foreach (Enemy e in enemiesToDelete)
                 enemies.Remove(e);
-
-            TimeSpan d = DateTime.Now - start;
 
             foreach (Chunk chunk in chunks)
             {
@@ -894,8 +888,6 @@ namespace MoneyRunner
 
         public void Draw(SpriteBatch sb)
         {
-            float s = Game1.screenScale;
-
             Rectangle bg = backgroundRect;
             // The background scrolls at one tenth of the camera's speed, which gives a parallax
             // effect. It is clamped at 0 so the source rectangle never starts above the texture.

@@ -662,7 +662,6 @@ namespace MoneyRunner
                     cb.Height += 2;
                     cb.Y -= 2;
                 }
-                enumeratorOfChunks = 0;
                 foreach (Block block in chunk.blocks)
                 {
                     Rectangle blockRect = block.hitBox;
@@ -671,7 +670,6 @@ namespace MoneyRunner
                         collisionBlocks.Add(block);
                     }
                 }
-                enumeratorOfChunks = 0;
                 foreach (Block block in chunk.behindBlocks)
                 {
                     Rectangle blockRect = block.hitBox;
@@ -680,7 +678,6 @@ namespace MoneyRunner
                         collisionBlocks.Add(block);
                     }
                 }
-                enumeratorOfChunks = 0;
                 foreach (Block block in chunk.aheadBlocks)
                 {
                     Rectangle blockRect = block.hitBox;

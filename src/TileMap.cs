@@ -681,7 +681,7 @@ namespace MoneyRunner
             }
             else if (tileSetName == "default_night")
             {
-                this.tileTexture = this.tileTexture = MyTextures.loadTexture(g, MyTextures.defaultMapNightPath);
+                this.tileTexture = MyTextures.loadTexture(g, MyTextures.defaultMapNightPath);
                 this.waterTexture = MyTextures.loadTexture(g, MyTextures.defaultWaterPath);
                 this.waterSurfaceTexture = MyTextures.loadTexture(g, MyTextures.defaultWaterSurfacePath);
             }

@@ -161,9 +161,8 @@ namespace MoneyRunner
 		public void selectLevel (WorldLevel wl)
 		{
 			if (!isMoveToPosition) {
-				int tmpSelectedLevelId = selectedLevelId;
 				int moveLevelId = wl.levelId;
-				int currentLevelId = tmpSelectedLevelId;
+				int currentLevelId = selectedLevelId;
 
 				currentPlayerMovements.Clear ();
 
@@ -173,7 +172,7 @@ namespace MoneyRunner
 					// starting at the current level. Both loops assume the target is reachable
 					// along the chain, otherwise Find returns null and the loop throws or never
 					// ends.
-					if (moveLevelId > tmpSelectedLevelId) {
+					if (moveLevelId > selectedLevelId) {
 						currentLevelId = worldLevels.Find (x => x.levelId == currentLevelId).nextLevelId;
 						while (currentLevelId != moveLevelId) {
 							currentPlayerMovements.AddRange (worldLevels.Find (x => x.levelId == currentLevelId).getWayPoint ());
@@ -210,14 +209,13 @@ namespace MoneyRunner
 			// Recomputed first so the comparison uses the current total, not a stale one.
 			Game1.gameData.playerData.calcTotalScore ();
 
-			int tmpScore = Game1.gameData.playerData.totalScore;
 			bool isPrevMapCleared = true;
 
 			if (prevWorldId >= 0) {
 				isPrevMapCleared = Dimensions.getWorld (prevWorldId).allLevelCleared ();
 			}
 
-			if (tmpScore >= neededTotalScore && isPrevMapCleared) {
+			if (Game1.gameData.playerData.totalScore >= neededTotalScore && isPrevMapCleared) {
 				isPlayable = true;
 			} else {
 				isPlayable = false;
@@ -696,22 +694,16 @@ namespace MoneyRunner
 				}
 
 				displayString = Game1.gameData.playerData.getWorldData (worldId).totalScore.ToString ("#,##0.") + " / " + totalAvailableScore.ToString ("#,##0");
-				stringSize = MyTextures.MainFont.MeasureString (displayString) * 0.11f * scale;
-				stringSize.Y = 0;
 				sb.Draw (MyTextures.blackFrame, drawWorldScoreFrame, MyTextures.blackFrame.Bounds, Color.White);
 				sb.Draw (MyTextures.worldScoreIcon, drawWorldScoreIcon, MyTextures.worldScoreIcon.Bounds, Color.White);
 				sb.DrawString (MyTextures.MainFont, displayString, drawWorldScoreTextPos, Color.Wheat, 0, Vector2.Zero, 0.11f * scale, SpriteEffects.None, 0);
 
 				displayString = Game1.gameData.playerData.totalMoney.ToString ("#,##0.");
-				stringSize = MyTextures.MainFont.MeasureString (displayString) * 0.11f * scale;
-				stringSize.Y = 0;
 				sb.Draw (MyTextures.blackFrame, drawMoneyFrame, MyTextures.blackFrame.Bounds, Color.White);
 				sb.Draw (MyTextures.moneyIcon, drawMoneyIcon, MyTextures.moneyIcon.Bounds, Color.White);
 				sb.DrawString (MyTextures.MainFont, displayString, drawMoneyTextPos, Color.Wheat, 0, Vector2.Zero, 0.11f * scale, SpriteEffects.None, 0);
 
 				displayString = Game1.gameData.playerData.getRemainingPremium ();
-				stringSize = MyTextures.MainFont.MeasureString (displayString) * 0.11f * scale;
-				stringSize.Y = 0;
 				sb.Draw (MyTextures.blackFrame, drawPremiumFrame, MyTextures.blackFrame.Bounds, Color.White);
 				sb.Draw (MyTextures.premiumIcon, drawPremiumIcon, MyTextures.premiumIcon.Bounds, Color.White);
 				sb.DrawString (MyTextures.MainFont, displayString, drawPremiumTextPos, Color.Wheat, 0, Vector2.Zero, 0.11f * scale, SpriteEffects.None, 0);

@@ -77,15 +77,15 @@ namespace MoneyRunner
                     if (isLevelPerfekt) {
 
                         if(isSpecialLevel)
-                            sb.Draw(MyTextures.S_GreenPad, targetRect, new Rectangle?(MyTextures.greenPad.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                            sb.Draw(MyTextures.S_GreenPad, targetRect, MyTextures.greenPad.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
                         else
-                            sb.Draw(MyTextures.greenPad, targetRect, new Rectangle?(MyTextures.greenPad.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                            sb.Draw(MyTextures.greenPad, targetRect, MyTextures.greenPad.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
 
                     }else {
                         if(isSpecialLevel)
-                            sb.Draw(MyTextures.S_BluePad , targetRect, new Rectangle?(MyTextures.greenPad.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                            sb.Draw(MyTextures.S_BluePad , targetRect, MyTextures.greenPad.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
                         else
-                            sb.Draw(MyTextures.bluePad, targetRect, new Rectangle?(MyTextures.bluePad.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                            sb.Draw(MyTextures.bluePad, targetRect, MyTextures.bluePad.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
 
 
                     }
@@ -94,9 +94,9 @@ namespace MoneyRunner
                 }else{
 
                     if(isSpecialLevel)
-                        sb.Draw(MyTextures.S_YellowPad , targetRect, new Rectangle?(MyTextures.greenPad.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                        sb.Draw(MyTextures.S_YellowPad , targetRect, MyTextures.greenPad.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
                     else
-                        sb.Draw(MyTextures.yellowPad, targetRect, new Rectangle?(MyTextures.yellowPad.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                        sb.Draw(MyTextures.yellowPad, targetRect, MyTextures.yellowPad.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
 
 
 
@@ -105,9 +105,9 @@ namespace MoneyRunner
             }else{
 
                 if(isSpecialLevel)
-                    sb.Draw(MyTextures.S_RedPad , targetRect, new Rectangle?(MyTextures.greenPad.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                    sb.Draw(MyTextures.S_RedPad , targetRect, MyTextures.greenPad.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
                 else
-                    sb.Draw(MyTextures.redPad, targetRect, new Rectangle?(MyTextures.redPad.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                    sb.Draw(MyTextures.redPad, targetRect, MyTextures.redPad.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
 
              
 
@@ -116,7 +116,7 @@ namespace MoneyRunner
             if (isLevelLocked) {
                 Rectangle lockRect = new Rectangle((int)(targetRect.X - 16*scale), (int)(targetRect.Y - 38*scale), (int)(64*scale), (int)(64*scale));
 
-                sb.Draw(MyTextures.sign_comingSoon, lockRect, new Rectangle?(MyTextures.sign_comingSoon.Bounds), Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
+                sb.Draw(MyTextures.sign_comingSoon, lockRect, MyTextures.sign_comingSoon.Bounds, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.0f);
                 
             }
 
