@@ -182,25 +182,25 @@ namespace MoneyRunner
         public void triggerEvents(Level level)
         {
             // Every requirement is checked, and all of them must hold.
-            bool canTrig = true;
+            bool requirementsMet = true;
             foreach (Requirement r in requirements)
             {
                 if (!r.checkRequirement(level))
                 {
-                    canTrig = false;
+                    requirementsMet = false;
                 }
             }
-            if (canTrig)
+            if (requirementsMet)
             {
                 if (canTriggered)
                 {
                     // percentageOfTrigger is read on a 0 to 100 scale. For example, 25 fires about
                     // one attempt in four. The trigger count and the disarm also happen when the
                     // roll fails.
-                    float i = (float)Helper.getDoubleRandom(0, 100);
+                    float roll = (float)Helper.getDoubleRandom(0, 100);
                     canTriggered = false;
                     numberOfTrigger++;
-                    if (i < percentageOfTrigger)
+                    if (roll < percentageOfTrigger)
                     {
                         foreach (Event ev in events)
                         {

@@ -107,12 +107,12 @@ namespace MoneyRunner
             sprites = new List<Sprite>();
             bubbleSprites = new List<Sprite>();
 
-            Vector2 wp = new Vector2(64, 16);
-            drawScoreFrame = new Rectangle((int)(wp.X * scale), (int)(wp.Y * scale), (int)(95 * scale), (int)(13 * scale));
-            drawScoreTextPos = new Vector2((wp.X + 1) * scale, (wp.Y + 0.25f) * scale);
-            wp = new Vector2(Game1.screenWidth/scale/2, 16);
-            drawTimeFrame = new Rectangle((int)(wp.X * scale), (int)(wp.Y * scale), (int)(65 * scale), (int)(13 * scale));
-            drawTimeTextPos = new Vector2((wp.X + 1) * scale, (wp.Y + 0.25f) * scale);
+            Vector2 framePosition = new Vector2(64, 16);
+            drawScoreFrame = new Rectangle((int)(framePosition.X * scale), (int)(framePosition.Y * scale), (int)(95 * scale), (int)(13 * scale));
+            drawScoreTextPos = new Vector2((framePosition.X + 1) * scale, (framePosition.Y + 0.25f) * scale);
+            framePosition = new Vector2(Game1.screenWidth/scale/2, 16);
+            drawTimeFrame = new Rectangle((int)(framePosition.X * scale), (int)(framePosition.Y * scale), (int)(65 * scale), (int)(13 * scale));
+            drawTimeTextPos = new Vector2((framePosition.X + 1) * scale, (framePosition.Y + 0.25f) * scale);
 
             flags = new List<Flag>();
             collectedGameFlags = new List<Flag>();
@@ -323,16 +323,16 @@ namespace MoneyRunner
                     // level-wide list, which is updated every frame. positions must not be empty,
                     // because element 0 is read first.
                     int cId = (int)(eventBlock.positions[0].X / chunkWidth);
-                    bool canAdd = false;
+                    bool spansChunks = false;
                     foreach (Vector2 pos in eventBlock.positions)
                     {
                         if (cId != (int)(pos.X / chunkWidth))
                         {
-                            canAdd = true;
+                            spansChunks = true;
                         }
                     }
 
-                    if (canAdd)
+                    if (spansChunks)
                     {
                         eventBlocks.Add(eventBlock);
                     }
@@ -345,16 +345,16 @@ namespace MoneyRunner
                 foreach (EventBlock eventBlock in eventBlocksToAdd)
                 {
                     int cId = (int)(eventBlock.positions[0].X / chunkWidth);
-                    bool canAdd = false;
+                    bool spansChunks = false;
                     foreach (Vector2 pos in eventBlock.positions)
                     {
                         if (cId != (int)(pos.X / chunkWidth))
                         {
-                            canAdd = true;
+                            spansChunks = true;
                         }
                     }
 
-                    if (canAdd)
+                    if (spansChunks)
                     {
                         eventBlocks.Add(eventBlock);
                     }
@@ -434,11 +434,11 @@ namespace MoneyRunner
 
             // One row of a layer is worldHeight cells, so one chunk spans worldHeight * chunkWidth
             // consecutive entries of the flat array.
-            int cxcw = worldHeight * chunkWidth;
+            int cellsPerChunk = worldHeight * chunkWidth;
             // One full layer holds worldWidth * worldHeight entries; layers follow each other in
             // the order behind, main, ahead, fluid, items, each offset by a multiple of this
             // value.
-            int xcxcw = worldWidth * worldHeight;
+            int cellsPerLayer = worldWidth * worldHeight;
 
             // The +1 adds a trailing chunk for the remainder, even when the width divides evenly.
             chunkCount = (worldWidth / chunkWidth + 1);
@@ -470,7 +470,7 @@ namespace MoneyRunner
                         // Within a layer the data is column-major: h varies fastest, then w inside
                         // the chunk, then the chunk offset. Example with height 16, chunkWidth 2:
                         // chunk 3, w 1, h 5 reads index 2 + 5 + 16 + 96 = 119.
-                        int bId = int.Parse(level[2 + h + (w * worldHeight) + (c * cxcw)]);
+                        int bId = int.Parse(level[2 + h + (w * worldHeight) + (c * cellsPerChunk)]);
                         if (bId != 0)
                         {
                             behindBlocks.Add(new Block(new Vector2(w + c * chunkWidth, h), bId));
@@ -482,7 +482,7 @@ namespace MoneyRunner
                 {
                     for (int h = 0; h < worldHeight; h++)
                     {
-                        int bId = int.Parse(level[2 + h + (w * worldHeight) + (c * cxcw) + (xcxcw*1)]);
+                        int bId = int.Parse(level[2 + h + (w * worldHeight) + (c * cellsPerChunk) + (cellsPerLayer*1)]);
                         if (bId != 0)
                         {
                             blocks.Add(new Block(new Vector2(w + c * chunkWidth, h), bId));
@@ -494,7 +494,7 @@ namespace MoneyRunner
                 {
                     for (int h = 0; h < worldHeight; h++)
                     {
-                        int bId = int.Parse(level[2 + h + (w * worldHeight) + (c * cxcw) + (xcxcw*2)]);
+                        int bId = int.Parse(level[2 + h + (w * worldHeight) + (c * cellsPerChunk) + (cellsPerLayer*2)]);
                         if (bId != 0)
                         {
                             aheadBlocks.Add(new Block(new Vector2(w + c * chunkWidth, h), bId));
@@ -506,7 +506,7 @@ namespace MoneyRunner
                 {
                     for (int h = 0; h < worldHeight; h++)
                     {
-                        int bId = int.Parse(level[2 + h + (w * worldHeight) + (c * cxcw) + (xcxcw*3)]);
+                        int bId = int.Parse(level[2 + h + (w * worldHeight) + (c * cellsPerChunk) + (cellsPerLayer*3)]);
                         if (bId != 0)
                         {
                             fluidBlocks.Add(new Block(new Vector2(w + c * chunkWidth, h), bId));
@@ -518,7 +518,7 @@ namespace MoneyRunner
                 {
                     for (int h = 0; h < worldHeight; h++)
                     {
-                        int iId = int.Parse(level[2 + h + (w * worldHeight) + (c * cxcw) + (xcxcw*4)]);
+                        int iId = int.Parse(level[2 + h + (w * worldHeight) + (c * cellsPerChunk) + (cellsPerLayer*4)]);
                         if (iId != 0)
                         {
                             items.Add(new Item(new Vector2(w + c * chunkWidth, h), iId));
@@ -536,19 +536,19 @@ namespace MoneyRunner
             }
 
             //Levelexport (this number (5) == "|EVENTBLOCK|" type number
-            int le = 5 * xcxcw;
-            playerStart = new Vector2(int.Parse(level[2 + le]), int.Parse(level[2 + le + 1]));
+            int layerEntries = 5 * cellsPerLayer;
+            playerStart = new Vector2(int.Parse(level[2 + layerEntries]), int.Parse(level[2 + layerEntries + 1]));
             player.setStartPosition(playerStart);
-            int eventBlocksCount = int.Parse(level[2 + le + 2]);
+            int eventBlocksCount = int.Parse(level[2 + layerEntries + 2]);
             for (int i = 0; i < eventBlocksCount; i++)
             {
-                new EventBlock(new Vector2(int.Parse(level[2 + le + 2 + (i + 1) * 2 - 1]), int.Parse(level[2 + le + 2 + (i + 1) * 2])), 0);
+                new EventBlock(new Vector2(int.Parse(level[2 + layerEntries + 2 + (i + 1) * 2 - 1]), int.Parse(level[2 + layerEntries + 2 + (i + 1) * 2])), 0);
             }
 
             // The enemy count comes after the start position (2 entries), the event-block count (1
-            // entry) and 2 entries per event block. Example with 3 event blocks: index 2 + le + 2
-            // + 6 + 1 = le + 11.
-            int ei = 2 + le + 2 + 2 * eventBlocksCount + 1;
+            // entry) and 2 entries per event block. Example with 3 event blocks: index
+            // 2 + layerEntries + 2 + 6 + 1 = layerEntries + 11.
+            int ei = 2 + layerEntries + 2 + 2 * eventBlocksCount + 1;
             int enemiesCount = int.Parse(level[ei]);
             ei++;
             for (int i = 0; i < enemiesCount; i++)
@@ -670,47 +670,47 @@ namespace MoneyRunner
             }
 
             string[] behindBlocksString = getValuesOfParameter("B", level.getValueOfParameter("BehindBlocks"));
-            List<Block> behindBlocks = new List<Block>();
+            List<Block> blocks = new List<Block>();
             foreach(string b in behindBlocksString)
             {
                 // Each entry has the form "tileId;x;y".
                 string[] binfo = b.Split(';');
                 Vector2 v = new Vector2(float.Parse(binfo[1], CultureInfo.InvariantCulture), float.Parse(binfo[2], CultureInfo.InvariantCulture));
-                behindBlocks.Add(new Block(v, int.Parse(binfo[0])));
+                blocks.Add(new Block(v, int.Parse(binfo[0])));
             }
-            addBehindBlocks(behindBlocks);
+            addBehindBlocks(blocks);
 
             string[] mainBlocksString = getValuesOfParameter("B", level.getValueOfParameter("MainBlocks"));
-            // The behindBlocks list is reused for each layer. This works because the add methods
+            // The blocks list is reused for each layer. This works because the add methods
             // copy its elements into the chunks during loading instead of keeping the list itself.
-            behindBlocks.Clear();
+            blocks.Clear();
             foreach (string b in mainBlocksString)
             {
                 string[] binfo = b.Split(';');
                 Vector2 v = new Vector2(float.Parse(binfo[1], CultureInfo.InvariantCulture), float.Parse(binfo[2], CultureInfo.InvariantCulture));
-                behindBlocks.Add(new Block(v, int.Parse(binfo[0])));
+                blocks.Add(new Block(v, int.Parse(binfo[0])));
             }
-            addMainBlocks(behindBlocks);
+            addMainBlocks(blocks);
 
             string[] aheadBlocksString = getValuesOfParameter("B", level.getValueOfParameter("AheadBlocks"));
-            behindBlocks.Clear();
+            blocks.Clear();
             foreach (string b in aheadBlocksString)
             {
                 string[] binfo = b.Split(';');
                 Vector2 v = new Vector2(float.Parse(binfo[1], CultureInfo.InvariantCulture), float.Parse(binfo[2], CultureInfo.InvariantCulture));
-                behindBlocks.Add(new Block(v, int.Parse(binfo[0])));
+                blocks.Add(new Block(v, int.Parse(binfo[0])));
             }
-            addAheadBlocks(behindBlocks);
+            addAheadBlocks(blocks);
 
             string[] fluidBlocksString = getValuesOfParameter("B", level.getValueOfParameter("FluidBlocks"));
-            behindBlocks.Clear();
+            blocks.Clear();
             foreach (string b in fluidBlocksString)
             {
                 string[] binfo = b.Split(';');
                 Vector2 v = new Vector2(float.Parse(binfo[1], CultureInfo.InvariantCulture), float.Parse(binfo[2], CultureInfo.InvariantCulture));
-                behindBlocks.Add(new Block(v, int.Parse(binfo[0])));
+                blocks.Add(new Block(v, int.Parse(binfo[0])));
             }
-            addFluidBlocks(behindBlocks);
+            addFluidBlocks(blocks);
 
             string[] eventBlocksString = getValuesOfParameter("EventBlock", level.getValueOfParameter("EventBlocks"));
             List<EventBlock> eventBlocks = new List<EventBlock>();
@@ -996,19 +996,19 @@ namespace MoneyRunner
 
             if (player.isDeath || isGameOver)
             {
-                float sh = 1;
+                float alpha = 1;
                 // The end screens fade in over the first second; the timer value is used directly
                 // as the alpha.
                 if (gameOverScreenTimer < 1)
-                    sh = gameOverScreenTimer;
-                sb.Draw(MyTextures.gameOverScreen, new Rectangle(0, 0, (int)Game1.screenWidth, (int)Game1.screenHeight), MyTextures.gameOverScreen.Bounds, Color.White * sh, 0, Vector2.Zero, SpriteEffects.None, 0.5f);
+                    alpha = gameOverScreenTimer;
+                sb.Draw(MyTextures.gameOverScreen, new Rectangle(0, 0, (int)Game1.screenWidth, (int)Game1.screenHeight), MyTextures.gameOverScreen.Bounds, Color.White * alpha, 0, Vector2.Zero, SpriteEffects.None, 0.5f);
             }
             if (player.isInGoal)
             {
-                float sh = 1;
+                float alpha = 1;
                 if (finnishScreenTimer < 1)
-                    sh = finnishScreenTimer;
-                sb.Draw(MyTextures.gameFinnishScreen, new Rectangle(0, 0, (int)Game1.screenWidth, (int)Game1.screenHeight), MyTextures.gameFinnishScreen.Bounds, Color.Gray * sh, 0, Vector2.Zero, SpriteEffects.None, 0.5f);
+                    alpha = finnishScreenTimer;
+                sb.Draw(MyTextures.gameFinnishScreen, new Rectangle(0, 0, (int)Game1.screenWidth, (int)Game1.screenHeight), MyTextures.gameFinnishScreen.Bounds, Color.Gray * alpha, 0, Vector2.Zero, SpriteEffects.None, 0.5f);
             }
         }
 

@@ -206,11 +206,11 @@ namespace MoneyRunner
         public void playHitSound() {
             // Assumes getRandom returns a value in [0,3), which picks each of the three clips
             // about equally.
-            float rndInt = (float)Helper.getRandom(0, 3);
-            if (rndInt < 1) {
+            float roll = (float)Helper.getRandom(0, 3);
+            if (roll < 1) {
                 AudioHandler.playSoundEffect("female-voice-au");
             }
-            else if (rndInt < 2) {
+            else if (roll < 2) {
                 AudioHandler.playSoundEffect("female-voice-au2");
             }
             else {
@@ -586,18 +586,18 @@ namespace MoneyRunner
             // way a collide box straddling a boundary, or a few frames of lag behind, still scans
             // the neighbouring chunks. For example, at chunkWidth 16, X = 1700 gives 1700/512 = 3,
             // so scanning starts at chunk 1.
-            int calcNecessaryChuncks = (int)(position.X / (32 * level.chunkWidth));
-            if (calcNecessaryChuncks > 0) {
-                calcNecessaryChuncks--;
+            int firstChunkToCheck = (int)(position.X / (32 * level.chunkWidth));
+            if (firstChunkToCheck > 0) {
+                firstChunkToCheck--;
             }
-            if (calcNecessaryChuncks > 0) {
-                calcNecessaryChuncks--;
+            if (firstChunkToCheck > 0) {
+                firstChunkToCheck--;
             }
-            int enumeratorOfChunks = 0;
+            int chunkIndex = 0;
             foreach (Chunk chunk in level.chunks)
             {
                 bool isThisAChunkValid = false;
-                if(enumeratorOfChunks >= calcNecessaryChuncks){
+                if(chunkIndex >= firstChunkToCheck){
 
                     if ( chunk.Intersects(getCollideBox(newPosition)))
                     {
@@ -612,11 +612,11 @@ namespace MoneyRunner
                     break;
                 }
                 wasChunkBefore = isThisAChunkValid;
-                enumeratorOfChunks ++;
+                chunkIndex ++;
             }
 
             //Chunks:
-            bool getIsInFluidLast = isInFluid;
+            bool wasInFluid = isInFluid;
             isInFluid = false;
             foreach (Chunk chunk in checkChunks)
             {
@@ -644,10 +644,10 @@ namespace MoneyRunner
             isLeaveFluid = false;
             // The enter and leave flags are true for exactly one frame. Leaving fluid lets the
             // next up-press jump even without ground, at 3/4 of startJumpSpeed.
-            if (getIsInFluidLast == false && isInFluid) {
+            if (!wasInFluid && isInFluid) {
                 isEnterFluid = true;
             }
-            if (getIsInFluidLast == true && isInFluid == false) {
+            if (wasInFluid && !isInFluid) {
                 isLeaveFluid = true;
             }
 
