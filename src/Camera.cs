@@ -37,7 +37,7 @@ namespace MoneyRunner
                 (int)(Height - 192 - 64)); //height
         }
 
-        public void Update(Vector2 playerPosition, int chunkHeight, int worldWidth)
+        public void Update(Vector2 playerPosition, int worldHeight, int worldWidth)
         {
             // Player position in screen space; the 24x48 rectangle is centred horizontally on it
             // with its bottom edge at the position.
@@ -82,8 +82,8 @@ namespace MoneyRunner
 
             // Applied after the top clamp, so a level shorter than the view ends up with a
             // negative Y.
-            if ((cameraPosition.Y + screenRectangle.Height) > chunkHeight * 32)
-                cameraPosition.Y = chunkHeight * 32 - screenRectangle.Height;
+            if ((cameraPosition.Y + screenRectangle.Height) > worldHeight * 32)
+                cameraPosition.Y = worldHeight * 32 - screenRectangle.Height;
 
             // Intersects tests world-space rectangles against the view as of the last Update.
             IntersectRectangle.X = (int)cameraPosition.X;

@@ -118,33 +118,33 @@ namespace MoneyRunner
 			drawPremiumRect = premiumRect;
 			premiumCountPos = new Vector2 (drawPremiumRect.X, drawPremiumRect.Y);
 
-			Rectangle r = MyTextures.mapArrowLeft.Bounds;
-			int tmpY = (int)(screenRectangle.Height / 2 - r.Height * scale / 2f * 2f);
-			leftButtonRect = new Rectangle ((int)(16 * scale), tmpY, (int)(r.Width * scale * 2f), (int)(r.Height * scale * 2f));
-			rightButtonRect = new Rectangle ((int)(screenRectangle.Width - 16 * scale - r.Width * scale * 2f), tmpY, (int)(r.Width * scale * 2f), (int)(r.Height * scale * 2f));
+			Rectangle arrowBounds = MyTextures.mapArrowLeft.Bounds;
+			int arrowY = (int)(screenRectangle.Height / 2 - arrowBounds.Height * scale / 2f * 2f);
+			leftButtonRect = new Rectangle ((int)(16 * scale), arrowY, (int)(arrowBounds.Width * scale * 2f), (int)(arrowBounds.Height * scale * 2f));
+			rightButtonRect = new Rectangle ((int)(screenRectangle.Width - 16 * scale - arrowBounds.Width * scale * 2f), arrowY, (int)(arrowBounds.Width * scale * 2f), (int)(arrowBounds.Height * scale * 2f));
 
-			Vector2 tmpV = new Vector2 (screenRectangle.Width / scale - 100, 6);
-			drawGoldenHeartFrame = new Rectangle ((int)(tmpV.X * scale), (int)(tmpV.Y * scale), (int)(95 * scale), (int)(13 * scale));
-			drawGoldenHeartIcon = new Rectangle ((int)((tmpV.X - 2) * scale), (int)((tmpV.Y - 2) * scale), (int)(16 * scale), (int)(16 * scale));
-			drawGoldenHeartTextPos = new Vector2 ((tmpV.X + 18) * scale, (tmpV.Y + 0.25f) * scale);
+			Vector2 framePosition = new Vector2 (screenRectangle.Width / scale - 100, 6);
+			drawGoldenHeartFrame = new Rectangle ((int)(framePosition.X * scale), (int)(framePosition.Y * scale), (int)(95 * scale), (int)(13 * scale));
+			drawGoldenHeartIcon = new Rectangle ((int)((framePosition.X - 2) * scale), (int)((framePosition.Y - 2) * scale), (int)(16 * scale), (int)(16 * scale));
+			drawGoldenHeartTextPos = new Vector2 ((framePosition.X + 18) * scale, (framePosition.Y + 0.25f) * scale);
 
-			tmpV.X -= 110;
+			framePosition.X -= 110;
 
-			drawWorldScoreFrame = new Rectangle ((int)(tmpV.X * scale), (int)(tmpV.Y * scale), (int)(95 * scale), (int)(13 * scale));
-			drawWorldScoreIcon = new Rectangle ((int)((tmpV.X - 2) * scale), (int)((tmpV.Y - 2) * scale), (int)(16 * scale), (int)(16 * scale));
-			drawWorldScoreTextPos = new Vector2 ((tmpV.X + 18) * scale, (tmpV.Y + 0.25f) * scale);
+			drawWorldScoreFrame = new Rectangle ((int)(framePosition.X * scale), (int)(framePosition.Y * scale), (int)(95 * scale), (int)(13 * scale));
+			drawWorldScoreIcon = new Rectangle ((int)((framePosition.X - 2) * scale), (int)((framePosition.Y - 2) * scale), (int)(16 * scale), (int)(16 * scale));
+			drawWorldScoreTextPos = new Vector2 ((framePosition.X + 18) * scale, (framePosition.Y + 0.25f) * scale);
 
-			tmpV.X -= 110;
+			framePosition.X -= 110;
 
-			drawMoneyFrame = new Rectangle ((int)(tmpV.X * scale), (int)(tmpV.Y * scale), (int)(95 * scale), (int)(13 * scale));
-			drawMoneyIcon = new Rectangle ((int)((tmpV.X - 2) * scale), (int)((tmpV.Y - 2) * scale), (int)(16 * scale), (int)(16 * scale));
-			drawMoneyTextPos = new Vector2 ((tmpV.X + 18) * scale, (tmpV.Y + 0.25f) * scale);
+			drawMoneyFrame = new Rectangle ((int)(framePosition.X * scale), (int)(framePosition.Y * scale), (int)(95 * scale), (int)(13 * scale));
+			drawMoneyIcon = new Rectangle ((int)((framePosition.X - 2) * scale), (int)((framePosition.Y - 2) * scale), (int)(16 * scale), (int)(16 * scale));
+			drawMoneyTextPos = new Vector2 ((framePosition.X + 18) * scale, (framePosition.Y + 0.25f) * scale);
 
-			tmpV.X -= 110;
+			framePosition.X -= 110;
 
-			drawPremiumFrame = new Rectangle ((int)(tmpV.X * scale), (int)(tmpV.Y * scale), (int)(95 * scale), (int)(13 * scale));
-			drawPremiumIcon = new Rectangle ((int)((tmpV.X - 2) * scale), (int)((tmpV.Y - 2) * scale), (int)(16 * scale), (int)(16 * scale));
-			drawPremiumTextPos = new Vector2 ((tmpV.X + 18) * scale, (tmpV.Y + 0.25f) * scale);
+			drawPremiumFrame = new Rectangle ((int)(framePosition.X * scale), (int)(framePosition.Y * scale), (int)(95 * scale), (int)(13 * scale));
+			drawPremiumIcon = new Rectangle ((int)((framePosition.X - 2) * scale), (int)((framePosition.Y - 2) * scale), (int)(16 * scale), (int)(16 * scale));
+			drawPremiumTextPos = new Vector2 ((framePosition.X + 18) * scale, (framePosition.Y + 0.25f) * scale);
 
 			if (Game1.gameData.playerData.getWorldData (worldId) == null) {
 				Game1.gameData.playerData.addWorldData (new WorldData (worldId));
@@ -245,21 +245,21 @@ namespace MoneyRunner
 		public void checkLevels ()
 		{
 			foreach (WorldLevel wl in worldLevels) {
-				bool isOk = false;
-				LevelData prevLevel = Game1.gameData.playerData.getWorldData (worldId).getLevelData (wl.levelId);
-				LevelData prevPrevLevel = Game1.gameData.playerData.getWorldData (worldId).getLevelData (wl.prevLevelId);
+				bool stopChecking = false;
+				LevelData levelData = Game1.gameData.playerData.getWorldData (worldId).getLevelData (wl.levelId);
+				LevelData prevLevelData = Game1.gameData.playerData.getWorldData (worldId).getLevelData (wl.prevLevelId);
 				// Expects every level, including the first, to have a prevLevelId present in
 				// worldLevels and in the saved level data; otherwise Find or getLevelData yields
 				// null and this line or the next check throws.
 				bool isPrevLevelSpecial = worldLevels.Find (x => x.levelId == wl.prevLevelId).isSpecialLevel;
 
-				if (prevPrevLevel.isClear || isPrevLevelSpecial) {
+				if (prevLevelData.isClear || isPrevLevelSpecial) {
 					wl.isLevelAvailable = true;
-					if (prevLevel.isClear) {
+					if (levelData.isClear) {
 						wl.isLevelCleared = true;
 						// A level counts as perfect when the saved best score reaches the level's
 						// maxScore.
-						if (prevLevel.maxScore >= wl.maxScore) {
+						if (levelData.maxScore >= wl.maxScore) {
 							wl.isLevelPerfekt = true;
 						} else {
 							wl.isLevelPerfekt = false;
@@ -269,7 +269,7 @@ namespace MoneyRunner
 					}
 				} else {
 					wl.isLevelAvailable = false;
-					isOk = true;
+					stopChecking = true;
 				}
 
 				// The first level is opened whenever the world itself is playable, even though its
@@ -283,7 +283,7 @@ namespace MoneyRunner
 					wl.isLevelAvailable = false;
 				}
 
-				if (isOk) {
+				if (stopChecking) {
 					break;
 				}
 			}
@@ -518,7 +518,7 @@ namespace MoneyRunner
 				if (isMoveToPosition) {
 
 					if (currentPlayerMovements.Count > 0) {
-						bool move = false;
+						bool isReached = false;
 						Vector2 dest = currentPlayerMovements [0].point;
 						Vector2 current = currentPlayerPosition;
 						Vector2 direction = dest;
@@ -536,13 +536,13 @@ namespace MoneyRunner
 							if (current.Y > dest.Y) {
 								if (currentPlayerPosition.Y <= dest.Y) {
 									currentPlayerPosition.Y = dest.Y;
-									move = true;
+									isReached = true;
 								}
 								playerDirection = "up";
 							} else {
 								if (currentPlayerPosition.Y >= dest.Y) {
 									currentPlayerPosition.Y = dest.Y;
-									move = true;
+									isReached = true;
 								}
 								playerDirection = "down";
 							}
@@ -555,19 +555,19 @@ namespace MoneyRunner
 							if (current.X > dest.X) {
 								if (currentPlayerPosition.X <= dest.X) {
 									currentPlayerPosition.X = dest.X;
-									move = true;
+									isReached = true;
 								}
 								playerDirection = "left";
 							} else {
 								if (currentPlayerPosition.X >= dest.X) {
 									currentPlayerPosition.X = dest.X;
-									move = true;
+									isReached = true;
 								}
 								playerDirection = "right";
 							}
 						}
 
-						if (move) {
+						if (isReached) {
 							currentPlayerMovements.Remove (currentPlayerMovements [0]);
 						}
 												
@@ -621,28 +621,28 @@ namespace MoneyRunner
 					wl.Draw (sb, drawOffset, scale);
 				}
 
-				Rectangle tmpRect = playerRect;
-				tmpRect.Width = (int)(tmpRect.Width * scale);
-				tmpRect.Height = (int)(tmpRect.Height * scale);
+				Rectangle playerDrawRect = playerRect;
+				playerDrawRect.Width = (int)(playerDrawRect.Width * scale);
+				playerDrawRect.Height = (int)(playerDrawRect.Height * scale);
 				// playerRect holds the sprite's offset from the player's map position, so the 48
 				// high sprite stands above the point.
-				tmpRect.X = (int)((tmpRect.X - drawOffset.X + currentPlayerPosition.X) * scale);
-				tmpRect.Y = (int)((tmpRect.Y - drawOffset.Y + currentPlayerPosition.Y) * scale);
-				Rectangle tmpPlayer = playerBox;
+				playerDrawRect.X = (int)((playerDrawRect.X - drawOffset.X + currentPlayerPosition.X) * scale);
+				playerDrawRect.Y = (int)((playerDrawRect.Y - drawOffset.Y + currentPlayerPosition.Y) * scale);
+				Rectangle playerSourceRect = playerBox;
 				if (animationIndex == 1 || animationIndex == 3) {
-					tmpPlayer.X = 24;
+					playerSourceRect.X = 24;
 				} else if (animationIndex == 4) {
-					tmpPlayer.X = 48;
+					playerSourceRect.X = 48;
 				}
 
 				if (playerDirection == "left") {
-					sb.Draw (MyTextures.FemalePlayerLeft, tmpRect, tmpPlayer, Color.White);
+					sb.Draw (MyTextures.FemalePlayerLeft, playerDrawRect, playerSourceRect, Color.White);
 				} else if (playerDirection == "right") {
-					sb.Draw (MyTextures.FemalePlayerRight, tmpRect, tmpPlayer, Color.White);
+					sb.Draw (MyTextures.FemalePlayerRight, playerDrawRect, playerSourceRect, Color.White);
 				} else if (playerDirection == "up") {
-					sb.Draw (MyTextures.FemalePlayerUp, tmpRect, tmpPlayer, Color.White);
+					sb.Draw (MyTextures.FemalePlayerUp, playerDrawRect, playerSourceRect, Color.White);
 				} else {
-					sb.Draw (MyTextures.FemalePlayerDown, tmpRect, tmpPlayer, Color.White);
+					sb.Draw (MyTextures.FemalePlayerDown, playerDrawRect, playerSourceRect, Color.White);
 				}
 
 				if (!isPlayable) {
@@ -684,13 +684,13 @@ namespace MoneyRunner
 					float timespan = countdown - (float)(DateTime.Now - Game1.gameData.playerData.lastCheckForLifes).TotalSeconds;
 					int min = (int)(timespan / 60);
 					displayString = "+ " + min.ToString ("#0.") + ":" + (timespan - min * 60).ToString ("00.");
-					Vector2 stringSizeTest = MyTextures.MainFont.MeasureString (displayString) * 0.1f * scale;
-					stringSizeTest.Y = 0.5f * scale;
-					stringSizeTest.X = 0;
+					Vector2 countdownOffset = MyTextures.MainFont.MeasureString (displayString) * 0.1f * scale;
+					countdownOffset.Y = 0.5f * scale;
+					countdownOffset.X = 0;
 
 					stringSize.X += 18 * scale;
 
-					sb.DrawString (MyTextures.MainFont, displayString, drawGoldenHeartTextPos + stringSize + stringSizeTest, Color.CadetBlue, 0, Vector2.Zero, 0.1f * scale, SpriteEffects.None, 0);
+					sb.DrawString (MyTextures.MainFont, displayString, drawGoldenHeartTextPos + stringSize + countdownOffset, Color.CadetBlue, 0, Vector2.Zero, 0.1f * scale, SpriteEffects.None, 0);
 				}
 
 				displayString = Game1.gameData.playerData.getWorldData (worldId).totalScore.ToString ("#,##0.") + " / " + totalAvailableScore.ToString ("#,##0");
@@ -720,7 +720,7 @@ namespace MoneyRunner
 			} else {
 				scoreString = currentScoreString + "/???";
 			}
-			string tiemString = Helper.doubleToTime (Game1.gameData.playerData.getWorldData (worldId).getLevelData (selectedLevelId).bestTime);
+			string timeString = Helper.doubleToTime (Game1.gameData.playerData.getWorldData (worldId).getLevelData (selectedLevelId).bestTime);
 
 			Vector2 currentPosition = worldLevels.Find (x => x.levelId == selectedLevelId).getPosition () + new Vector2 (34, -8);
 			// Keeps the 80 wide info box from running past the right map edge.
@@ -740,7 +740,7 @@ namespace MoneyRunner
 			}
 			sb.DrawString (MyTextures.MainFont, scoreString, stringPosition, Color.Wheat, 0, Vector2.Zero, 0.11f * scale, SpriteEffects.None, 0);
 			stringPosition.Y += 13.5f * scale;
-			sb.DrawString (MyTextures.MainFont, tiemString, stringPosition, Color.Wheat, 0, Vector2.Zero, 0.11f * scale, SpriteEffects.None, 0);
+			sb.DrawString (MyTextures.MainFont, timeString, stringPosition, Color.Wheat, 0, Vector2.Zero, 0.11f * scale, SpriteEffects.None, 0);
 		}
 
 		/// <summary>
@@ -755,9 +755,9 @@ namespace MoneyRunner
 			string waitString = Language.waitText.Find (x => x.country == Language.CountryId).text;
 			string buyString = Language.buyText.Find (x => x.country == Language.CountryId).text;
 
-			int? number = await Microsoft.Xna.Framework.Input.MessageBox.Show ("", Language.noMoreTries.Find (x => x.country == Language.CountryId).text, new [] { waitString, buyString });
+			int? answer = await Microsoft.Xna.Framework.Input.MessageBox.Show ("", Language.noMoreTries.Find (x => x.country == Language.CountryId).text, new [] { waitString, buyString });
 
-			if (number == 1) {
+			if (answer == 1) {
 				game.SHOP_CONNECT ();
 				Game1.isShowShop = true;
 			}
